@@ -387,15 +387,15 @@ using System.IO;
 		{
 			int years = (int)current_date;
 			current_date -= years;
-			current_date /= 24;
+			current_date *= 24;
 		
 			int months = (int)current_date; 
 			current_date -= months;
-			current_date /= 60;
+			current_date *= 60;
 			
 			int minutes = (int)current_date;
 			current_date -= minutes;
-			current_date /= 60;
+			current_date *= 60;
 			
 			int seconds = (int)current_date;
 			
@@ -408,15 +408,15 @@ using System.IO;
 		{
 			int years = (int)current_date;
 			current_date -= years;
-			current_date /= 24;
+			current_date *= 24;
 		
 			int hours = (int)current_date; 
 			current_date -= hours;
-			current_date /= 60;
+			current_date *= 60;
 			
 			int minutes = (int)current_date;
 			current_date -= minutes;
-			current_date /= 60;
+			current_date *= 60;
 			
 			int seconds = (int)current_date;
 			

@@ -95,7 +95,7 @@ public class MathFuncs
 			if(i > 0)
 				sb.Append(",");
 
-			sb.Append("0");
+			sb.Append(val);
 		}
 
 		return sb.ToString();

@@ -113,8 +113,10 @@ public class LocaleManagerTests
 		Assert.Equal("1 day 6h", LocaleManager.formatTimeLeft(1.25f));
 		Assert.Equal("7 days", LocaleManager.formatTimeLeft(7.5f));
 		Assert.Equal("02:05", LocaleManager.formatTimeLeftSecs(125f));
+		Assert.Equal(new DateTime(2005, 1, 1, 6, 0, 0), LocaleManager.getDateTime(0.25f));
 		Assert.Equal("February 01", LocaleManager.formatDate(31.5f));
 		Assert.Equal("Feb 01", LocaleManager.formatDate(31.5f, "default", true));
+		Assert.Equal("2005-02-01 12:00", LocaleManager.formatDate(31.5f, "yyyy-MM-dd HH:mm"));
 		Assert.Equal(new DateTime(2006, 3, 1), LocaleManager.formatDate(3, 1));
 		Assert.Equal(31.5f, LocaleManager.DeFormatDate(new DateTime(2005, 2, 1, 12, 0, 0)));
 	}

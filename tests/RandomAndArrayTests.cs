@@ -32,9 +32,13 @@ public class RandomAndArrayTests
 	[Fact]
 	public void NumbersKeptInAStringArray()
 	{
-		string array = MathFuncs.stringArraySet(MathFuncs.stringArrayInit(5, 3), 1, 42);
+		string array = MathFuncs.stringArrayInit(5, 3);
+		Assert.Equal("5,5,5", array);
+
+		array = MathFuncs.stringArraySet(array, 1, 42);
+		Assert.Equal("5,42,5", array);
 		Assert.Equal(42, MathFuncs.stringArrayGet(array, 1));
 		Assert.Equal(0, MathFuncs.stringArrayGet(array, 3));
-		Assert.Equal(array, MathFuncs.stringArraySet(array, 3, 7));
+		Assert.Equal("5,42,5", MathFuncs.stringArraySet(array, 3, 7));
 	}
 }
