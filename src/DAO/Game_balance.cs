@@ -22,7 +22,7 @@ namespace DAO
 					load ();
 
 				DAO.Game_balance row;
-				if (id != null && rows.TryGetValue (id, out row))
+				if (rows.TryGetValue (id, out row))
 					return row;
 
 				return null;

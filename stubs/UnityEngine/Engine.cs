@@ -63,7 +63,7 @@ namespace UnityEngine
 			string found = Directory.GetFiles(folder, Path.GetFileName(file) + ".*").FirstOrDefault();
 			if (found == null)
 				return null;
-			return new TextAsset { name = Path.GetFileName(file), text = File.ReadAllText(found) };
+			return new TextAsset { text = File.ReadAllText(found) };
 		}
 	}
 
