@@ -48,7 +48,7 @@ static public class Extensions
 
 			cont++;
 			if(cont == 100)
-				break;
+				return -1;
 		}
 
 		return idx;

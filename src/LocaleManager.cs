@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Globalization;
 
 
 // Mini module para la gestion de textos en mas de un idioma
@@ -510,7 +511,8 @@ using System.IO;
 		
 		public static string formatNumber (float number, int decimals = 0)
 		{
-			string ret = Convert.ToDecimal(number).ToString("#,##0");
+			NumberFormatInfo format = new NumberFormatInfo { NumberGroupSeparator = mile_separator, NumberDecimalSeparator = decimal_separator };
+			string ret = Convert.ToDecimal(number).ToString("N" + decimals, format);
 			
 			return ret;
 		}

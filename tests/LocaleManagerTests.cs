@@ -16,6 +16,7 @@ public class LocaleManagerTests
 		Assert.Equal("es", PlayerPrefsCustom.GetString("LANGUAGE", string.Empty));
 		Assert.Equal("Enero", LocaleManager.getLiteral("ENERO"));
 		Assert.Equal("1.234.567", LocaleManager.formatNumber(1234567L));
+		Assert.Equal("1,5K", LocaleManager.formatNumberShort(1500f, 1));
 		Assert.False(LocaleManager.isSimbolic);
 	}
 
@@ -71,7 +72,7 @@ public class LocaleManagerTests
 		Tables.Load("locales.txt", "en");
 
 		Assert.Equal("Say Hello all", LocaleManager.getLiteral("REF", "who", "all"));
-		Assert.Equal("Costs $1,234, 1,234,567 or 1,234", LocaleManager.getLiteral("PRICE"));
+		Assert.Equal("Costs $1,234, 1,234,567 or 1,234.00", LocaleManager.getLiteral("PRICE"));
 		Assert.Equal("I am //Not implemented: name:player//", LocaleManager.getLiteral("WHO"));
 		Assert.Equal("You have $25,000", LocaleManager.getLiteral("MONEY"));
 		Assert.Equal("25000", LocaleManager.getLiteral("PLAIN_VAR"));
@@ -85,21 +86,21 @@ public class LocaleManagerTests
 
 		Assert.Equal("-1,234", LocaleManager.formatNumber(-1234L));
 		Assert.Equal("1,234,567", LocaleManager.formatNumber("1234567"));
-		Assert.Equal("1,234", LocaleManager.formatNumber(1234.4f, 2));
+		Assert.Equal("1,234.40", LocaleManager.formatNumber(1234.4f, 2));
 		Assert.Equal("999", LocaleManager.formatNumberShort(999f));
 		Assert.Equal("2K", LocaleManager.formatNumberShort(1999f));
 		Assert.Equal("1K", LocaleManager.formatNumberShort_Floor(1999f));
 		Assert.Equal("2M", LocaleManager.formatNumberShort(2345678f));
 		Assert.Equal("3B", LocaleManager.formatNumberShort(3456789012f));
-		Assert.Equal("-2K", LocaleManager.formatNumberShortDigits(-1800f, 0, 6));
+		Assert.Equal("-1.80K", LocaleManager.formatNumberShortDigits(-1800f, 0, 6));
 		Assert.Equal(0.5f, LocaleManager.formatNumberShortDecimals(2500000f));
 		Assert.Equal(0.25f, LocaleManager.formatNumberShortDecimals(12.25f));
 		Assert.Equal("2 GHz", LocaleManager.formatNumberShortMHz(2400f));
 		Assert.Equal("800 MHz", LocaleManager.formatNumberShortMHz(800f));
 		Assert.Equal("$1,234", LocaleManager.formatMoney(1234f));
 		Assert.Equal("$2M", LocaleManager.formatMoneyShort(2345678f));
-		Assert.Equal("$1K", LocaleManager.formatMoneyShortDecimals(1234f, 1));
-		Assert.Equal("$-2K", LocaleManager.formatMoneyShortDigits(-1800f, 0, 6));
+		Assert.Equal("$1.2K", LocaleManager.formatMoneyShortDecimals(1234f, 1));
+		Assert.Equal("$-1.80K", LocaleManager.formatMoneyShortDigits(-1800f, 0, 6));
 	}
 
 	[Fact]

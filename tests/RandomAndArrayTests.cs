@@ -19,6 +19,7 @@ public class RandomAndArrayTests
 
 		Assert.Equal(2, new List<string> { "a", "b", null }.PickRandomIndexWhereNull());
 		Assert.Equal(-1, new List<string>().PickRandomIndexWhereNull());
+		Assert.Equal(-1, new List<string> { "a", "b" }.PickRandomIndexWhereNull());
 
 		Assert.False(MathFuncs.CheckProbability(0));
 		Assert.True(MathFuncs.CheckProbability(100));
