@@ -28,7 +28,7 @@ using System.Globalization;
 		
 		public static Dictionary<string, string> temp_languages;
 		
-		private static DateTime default_stating_date = DateTime.Parse("1/1/2005");
+		private static DateTime default_starting_date = DateTime.Parse("1/1/2005");
 		public static string[] months = new string[] { "ENERO", "FEBRERO", "MARZO", "ABRIL", "MAYO", "JUNIO", "JULIO", "AGOSTO", "SEPTIEMBRE", "OCTUBRE", "NOVIEMBRE", "DICIEMBRE" };
 		
 		//! Idioma con el que se carga por defecto. Si se encuentra un TSV del lenguaje propio del sistema se utiliza ese.
@@ -386,29 +386,8 @@ using System.Globalization;
 		
 		public static DateTime getDateTime (float current_date)
 		{
-			int years = (int)current_date;
-			current_date -= years;
-			current_date *= 24;
-		
-			int months = (int)current_date; 
-			current_date -= months;
-			current_date *= 60;
-			
-			int minutes = (int)current_date;
-			current_date -= minutes;
-			current_date *= 60;
-			
-			int seconds = (int)current_date;
-			
-			DateTime result = default_stating_date.Add (new TimeSpan (years, months, minutes, seconds));
-
-			return result;						
-		}
-		
-		public static string formatDate (float current_date, string format = "default" , bool shortformat = false)
-		{
-			int years = (int)current_date;
-			current_date -= years;
+			int days = (int)current_date;
+			current_date -= days;
 			current_date *= 24;
 		
 			int hours = (int)current_date; 
@@ -421,7 +400,28 @@ using System.Globalization;
 			
 			int seconds = (int)current_date;
 			
-			DateTime result = default_stating_date.Add (new TimeSpan (years, hours, minutes, seconds));
+			DateTime result = default_starting_date.Add (new TimeSpan (days, hours, minutes, seconds));
+
+			return result;						
+		}
+		
+		public static string formatDate (float current_date, string format = "default" , bool shortformat = false)
+		{
+			int days = (int)current_date;
+			current_date -= days;
+			current_date *= 24;
+		
+			int hours = (int)current_date; 
+			current_date -= hours;
+			current_date *= 60;
+			
+			int minutes = (int)current_date;
+			current_date -= minutes;
+			current_date *= 60;
+			
+			int seconds = (int)current_date;
+			
+			DateTime result = default_starting_date.Add (new TimeSpan (days, hours, minutes, seconds));
 			
 			if (format == "default") 
 			{
@@ -446,14 +446,14 @@ using System.Globalization;
 
 		public static DateTime formatDate (int month, int year)
 		{
-			DateTime result = default_stating_date.AddMonths(month - 1).AddYears(year);
+			DateTime result = default_starting_date.AddMonths(month - 1).AddYears(year);
 
 			return result;						
 		}
 
 		public static float DeFormatDate(DateTime current_date)
 		{
-			return (float)current_date.Subtract(default_stating_date).TotalDays;
+			return (float)current_date.Subtract(default_starting_date).TotalDays;
 		}
 
 		public static string formatMoney (float number, int decimals = 0)
@@ -621,7 +621,7 @@ using System.Globalization;
 
 		
 		
-		static private string unsuportedLocale(string locale_name)
+		static private string unsupportedLocale(string locale_name)
 		{
 			return default_locale;
 		}
