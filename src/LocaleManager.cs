@@ -209,7 +209,7 @@ using System.Globalization;
 			}
 			else if (splitformat[0] == "f")
 			{
-				result = LocaleManager.formatNumber ((float)value, 2);
+				result = LocaleManager.formatNumber (value, 2);
 			}
 			else if (splitformat[0] == "m")
 			{						
@@ -512,19 +512,17 @@ using System.Globalization;
 		public static string formatNumber (float number, int decimals = 0)
 		{
 			NumberFormatInfo format = new NumberFormatInfo { NumberGroupSeparator = mile_separator, NumberDecimalSeparator = decimal_separator };
-			string ret = Convert.ToDecimal(number).ToString("N" + decimals, format);
-			
-			return ret;
+			return Convert.ToDecimal(number).ToString("N" + decimals, format);
 		}
 		
 		public static string formatNumberShort (float num, int decimals = 0)
 		{
 			if (num >= 1000000000) {
-				return formatNumber (num / (float)(1000000000), (num / (float)(1000000000)) >= 100 ? 0 : decimals) + "B";
+				return formatNumber (num / 1000000000, (num / 1000000000) >= 100 ? 0 : decimals) + "B";
 			} else if (num >= 1000000) {
-				return formatNumber (num / (float)(1000000), (num / (float)(1000000)) >= 100 ? 0 : decimals) + "M";
+				return formatNumber (num / 1000000, (num / 1000000) >= 100 ? 0 : decimals) + "M";
 			} else if (num > 1000) {
-				return formatNumber (num / (float)(1000), (num / (float)(1000)) >= 100 ? 0 : decimals) + "K";
+				return formatNumber (num / 1000, (num / 1000) >= 100 ? 0 : decimals) + "K";
 			} else {
 				return formatNumber (num, num >= 100 ? 0 : decimals);
 			}
@@ -533,11 +531,11 @@ using System.Globalization;
 		public static string formatNumberShort_Floor (float num, int decimals = 0)
 		{
 			if (num >= 1000000000) {
-				return formatNumber (Mathf.Floor (num / (float)(1000000000)), (num / (float)(1000000000)) >= 100 ? 0 : decimals) + "B";
+				return formatNumber (Mathf.Floor (num / 1000000000), (num / 1000000000) >= 100 ? 0 : decimals) + "B";
 			} else if (num >= 1000000) {
-				return formatNumber (Mathf.Floor (num / (float)(1000000)), (num / (float)(1000000)) >= 100 ? 0 : decimals) + "M";
+				return formatNumber (Mathf.Floor (num / 1000000), (num / 1000000) >= 100 ? 0 : decimals) + "M";
 			} else if (num > 1000) {
-				return formatNumber (Mathf.Floor (num / (float)(1000)), (num / (float)(1000)) >= 100 ? 0 : decimals) + "K";
+				return formatNumber (Mathf.Floor (num / 1000), (num / 1000) >= 100 ? 0 : decimals) + "K";
 			} else {
 				return formatNumber (Mathf.Floor (num), num >= 100 ? 0 : decimals);
 			}
@@ -555,17 +553,17 @@ using System.Globalization;
 			}
 			
 			if (num >= 1000000000) {
-				number = num / (float)(1000000000);
+				number = num / 1000000000;
 				postfix = "B";
 				if (decimals < 3)
 					decimals = 3;
 			} else if (num >= 1000000) {
-				number = num / (float)(1000000);
+				number = num / 1000000;
 				postfix = "M";
 				if (decimals < 3)
 					decimals = 3;
 			} else if (num > 1000) {
-				number = num / (float)(1000);
+				number = num / 1000;
 				postfix = "K";
 				if (decimals < 3)
 					decimals = 3;
@@ -599,9 +597,9 @@ using System.Globalization;
 		public static float formatNumberShortDecimals (float num)
 		{
 			if (num >= 1000000) {
-				return num / (float)(1000000) - Mathf.Floor (num / (float)(1000000));
+				return num / 1000000 - Mathf.Floor (num / 1000000);
 			} else if (num > 1000) {
-				return num / (float)(1000) - Mathf.Floor (num / (float)(1000));
+				return num / 1000 - Mathf.Floor (num / 1000);
 			} else {
 				return num - Mathf.Floor (num);
 			}
@@ -656,7 +654,7 @@ using System.Globalization;
 					{
 						if (cols [keyIdx] == "Language_name")
 						{
-							return cols[languageIdx] as string;
+							return cols[languageIdx];
 						}
 					}
 				}
@@ -769,7 +767,6 @@ using System.Globalization;
 
 			// find header of the column with the keys and the language to load
 			int keyIdx = -1;
-			int languageIdx = -1;
 			int startLine = 0;
 			
 			string[] cols = lines [startLine].Trim("\r\t\n".ToCharArray()).Split (new char[] {'\t'});
@@ -800,7 +797,6 @@ using System.Globalization;
 			
 			// find header of the column with the keys and the language to load
 			int keyIdx = -1;
-			int languageIdx = -1;
 			int startLine = 0;
 			
 			string[] cols = lines [startLine].Trim("\r\t\n".ToCharArray()).Split (new char[] {'\t'});
