@@ -30,9 +30,6 @@ static public class Extensions
 
 	public static int PickRandomIndexWhereNull<T>(this IList<T> source)
 	{
-		if(default(T) is ValueType && Nullable.GetUnderlyingType(typeof(T)) == null)
-			string.Format("Cannot instantiate with non-nullable type: {0}", typeof(T));
-		
 		if (source == null || source.Count == 0)
 			return -1;
 
