@@ -934,14 +934,14 @@ using System.Globalization;
 		{
 			throw new ArgumentException("Maximum length must be greater than zero.", "maximumLength");
 		}
-		int num = maximumLength - suffix.Length;
-		if (num <= 0)
+		int textLength = maximumLength - suffix.Length;
+		if (textLength <= 0)
 		{
 			throw new ArgumentException("Length of suffix string is greater or equal to maximumLength");
 		}
 		if (s != null && s.Length > maximumLength)
 		{
-			string text = s.Substring(0, num);
+			string text = s.Substring(0, textLength);
 			text = text.Trim();
 			text += suffix;
 			return text;
